@@ -107,12 +107,13 @@ namespace UnityEngine
             return m?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null);
         }
 
-        internal static void Print(string line) => Console.WriteLine(Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " " + line);
+        // One line each: a text's lines are joined.
+        internal static void Print(string line) => Console.WriteLine(Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " "
+            + string.Join(" ", line.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)));
 
         internal static void Draw(string text)
         {
-            if (!string.IsNullOrEmpty(text))
-                drawn.Add(string.Join(" ", text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)));
+            if (!string.IsNullOrEmpty(text)) drawn.Add(text.Trim());
         }
     }
 
