@@ -135,6 +135,7 @@ public static class Level
         door.AddComponent<AudioSource>();
         var leaf = Box(Make("door leaf", door, 0, 0, 0, "door"));
         leaf.AddComponent<Animation>();
+        // On the leaf, where PlayerInput's parent-first look-up passes it by, so "Access denied" shows.
         Say(leaf, 2);
         var outer = Make("outer door", root, -3.5f, 0, 0);
         outer.AddComponent<Door>();

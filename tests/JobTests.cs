@@ -236,6 +236,7 @@ public class JobTests
         Assert.False(Find("EMU").audio.isPlaying);
         Assert.True(Find("burst").audio.isPlaying);
         Assert.DoesNotContain("level 1", Play("Horizontal=1", "490"));
+        Near(Vector3.zero, Find("EMU").GetComponent<Rigidbody>().angularVelocity);
         Assert.Contains("level 1", Play("10"));
         Assert.NotNull(Find("end"));
     }
