@@ -224,7 +224,7 @@ public class JobTests
         string o = Started("Mouse X=-6", "Use", "Jump", "99", "Crouch", "Use", "50", "Jump", "80");
         GameObject unit = Find("new unit");
         Assert.Contains(Title + "Unit changed!", o);
-        Assert.Null(unit.tag);
+        Assert.Equal("Untagged", unit.tag);
         Near(At("broken unit"), unit.transform.position);
         Near(Vector3.zero, unit.GetComponent<Rigidbody>().velocity);
         Assert.Null(Find("EMU camera").GetComponent<PlayerInput>().itemCurrentlyHeld);
@@ -267,12 +267,14 @@ public class JobTests
     public void LightPulsesWithinZeroAndOne()
     {
         Level.Start(0);
+        Play("1000");
         var seen = new System.Collections.Generic.HashSet<float>();
         for (int i = 0; i < 20; i++)
         {
             Play("");
             float intensity = Find("light").GetComponent<Light>().intensity;
             Assert.InRange(intensity, 0, 1);
+            Assert.Equal(MathF.Cos(Time.time / 0.7f * 2 * MathF.PI) * 0.5f + 0.5f, intensity, 0.06);
             seen.Add(intensity);
         }
         Assert.True(seen.Count > 10);

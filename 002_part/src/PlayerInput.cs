@@ -23,6 +23,7 @@ public class PlayerInput : MonoBehaviour
     int projectileIndex;
     public GameObject gun;
     int keyID;
+    bool keyboardUsed;
     public bool thisEmu;
 
     void Awake () 
@@ -145,7 +146,7 @@ public class PlayerInput : MonoBehaviour
                 usable = true;
                 if (Input.GetButtonDown("Use"))
 				{
-                    // keyID counts keycards plus keyboard uses, so the door opens once that count
+                    // keyID counts keycards plus the keyboard, so the door opens once that count
                     // reaches securityLevel.
                     if (hit.collider.transform.parent.GetComponent<Door>().securityLevel <= keyID)
                     {
@@ -194,8 +195,10 @@ public class PlayerInput : MonoBehaviour
                 usable = true;
 				if(Input.GetButtonDown ("Use"))
 				{
-                    // The keyboard is not consumed, so every Use raises keyID again.
-                    keyID++;
+                    // The keyboard is not consumed, but only its first Use raises keyID.
+                    if (!keyboardUsed)
+                        keyID++;
+                    keyboardUsed = true;
                     SendMessageUpwards("SetAaiscMessage", "Airlock unlocked.");
                 }
             }

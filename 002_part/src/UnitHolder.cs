@@ -26,7 +26,7 @@ public class UnitHolder : MonoBehaviour {
 		if(changed==true){
 			Debug.Log("unit changed!");
 			playerInput.GetComponent<PlayerInput>().itemCurrentlyHeld = null;
-			newUnit.tag = null;
+			newUnit.tag = "Untagged";
 			newUnit.transform.position = unitPosition;
 			newUnit.transform.rotation = unitRotation;
 			newUnit.rigidbody.velocity=Vector3.zero;
