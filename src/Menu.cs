@@ -5,8 +5,6 @@ public class Menu : MonoBehaviour
 {
 	public GameObject player;
 
-	public Menu () {}
-
 	public virtual void  Start ()
 	{
 
