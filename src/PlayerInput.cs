@@ -67,7 +67,7 @@ public class PlayerInput : MonoBehaviour
             // Resets the lifetime on reuse. Projectile disables itself once this reaches zero.
             projectiles[projectileIndex].timeoutDestructor = 5.0f;
             // The muzzle sits 1.5 forward, 0.2 right and 0.34 down in local axes.
-            Vector3 position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+            Vector3 position = transform.position;
             position += transform.TransformDirection(Vector3.forward * 1.5f);
             position += transform.TransformDirection(Vector3.right * 0.2f);
             position += transform.TransformDirection(Vector3.down * 0.34f);
@@ -100,7 +100,6 @@ public class PlayerInput : MonoBehaviour
             
 		
 		RaycastHit hit;
-		Ray ray = new Ray(transform.position, crossHair.position);
 	        Vector3 direction = crossHair.position - transform.position;
 		
 	

@@ -47,11 +47,6 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction) { }
-    }
-
     public struct LayerMask
     {
         int mask;
