@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/JOBS.md from the example's levels with the input a player gives. The player
+// Each job the game offers, from the example's levels, with the input a player gives. The player
 // starts facing north; Mouse X=3 turns 45 degrees right.
 public class JobTests
 {
