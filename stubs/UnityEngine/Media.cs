@@ -45,26 +45,12 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        string clip;
-
-        public void CrossFade(string animation)
-        {
-            clip = animation;
-            Engine.Print("animation " + name + " " + animation);
-        }
-
-        public bool IsPlaying(string animation) => clip == animation;
+        public void CrossFade(string animation) => Engine.Print("animation " + name + " " + animation);
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-            Engine.Print("particles " + name);
-        }
+        public void Play() => Engine.Print("particles " + name);
     }
 
     public class Light : Behaviour

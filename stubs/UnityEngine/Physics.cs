@@ -23,7 +23,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1;
         public Vector3 velocity, angularVelocity;
         public bool useGravity = true, freezeRotation;
         public RigidbodyConstraints constraints;
@@ -31,14 +30,14 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 position) => transform.position = position;
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
-        public void AddRelativeForce(Vector3 force, ForceMode mode) => velocity += transform.rotation * force / mass;
+        public void AddRelativeForce(Vector3 force, ForceMode mode) => velocity += transform.rotation * force;
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) => angularVelocity += transform.rotation * torque;
 
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
         {
             Vector3 away = position - explosionPosition + Vector3.up * upwardsModifier;
             if (away.magnitude <= explosionRadius)
-                velocity += away.normalized * (explosionForce * (1 - away.magnitude / explosionRadius) * Time.deltaTime / mass);
+                velocity += away.normalized * (explosionForce * (1 - away.magnitude / explosionRadius) * Time.deltaTime);
         }
     }
 
